@@ -1,0 +1,34 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+public class DiamondScript : MonoBehaviour {
+    public static bool isDiamond ;
+    int diamondCol;
+    GamePlayHandler myGamePlayHandler;
+    private void Start()
+    {
+        myGamePlayHandler = FindObjectOfType<GamePlayHandler>();
+        isDiamond = true;
+    }
+    /// <summary>
+    /// Only the first Player contact per target counts, since checkPosScript.ScriptEnable re-arms
+    /// isDiamond. The saved "Diamond" total rises by one and this diamond hides itself.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.GetComponent<Collider>().tag.Equals("Player") & isDiamond)
+        {
+            myGamePlayHandler.DiamondAnimCall();
+            GameObject.Find("diamond").GetComponent<AudioSource>().Play();
+            int diamond= PlayerPrefs.GetInt("Diamond");
+            diamondCol = diamond;
+            diamondCol += 1;
+            diamond = diamondCol;
+            myGamePlayHandler.DiamondText.text = diamondCol.ToString();
+            PlayerPrefs.SetInt("Diamond",diamond);
+            isDiamond = false;
+            gameObject.SetActive(false);
+        }
+    }
+}

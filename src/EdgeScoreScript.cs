@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class EdgeScoreScript : MonoBehaviour {
+    public static bool isDiamond;
+    int diamondCol;
+    GamePlayHandler myGamePlayHandler;
+    checkPosScript myCheckPOS;
+    private void Start()
+    {
+        myGamePlayHandler = FindObjectOfType<GamePlayHandler>();
+        myCheckPOS = FindObjectOfType<checkPosScript>();
+        isDiamond = true;
+    }
+    /// <summary>
+    /// Adds 2 to the score whenever the Player leaves this trigger, until a crash clears isDiamond.
+    /// The score text is not refreshed here.
+    /// </summary>
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.GetComponent<Collider>().tag.Equals("Player") & isDiamond)
+        {
+            myGamePlayHandler.TextAnimOff();
+            myGamePlayHandler.TextAnimCall();
+            checkPosScript.CurrentScore += 2;
+        }
+    }
+}
