@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Moves the bus toward successive children of the spawned Targets object, one per tap. Progress

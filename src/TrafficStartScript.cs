@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class TrafficStartScript : MonoBehaviour {
+    public static int index;
+}
