@@ -286,6 +286,7 @@ public class GamePlayHandler : MonoBehaviour
             Level2ENV.transform.position = Level2POS[2].transform.position;
             Level2ENV.transform.rotation = Level2POS[2].transform.rotation;
         }
+        Level2Traffic.SetActive(true);
     }
     public void level3spawn()
     {
@@ -304,6 +305,17 @@ public class GamePlayHandler : MonoBehaviour
         {
             Level3ENV.transform.position = Level3POS[2].transform.position;
             Level3ENV.transform.rotation = Level3POS[2].transform.rotation;
+        }
+        // The level 3 traffic is built and staged the first time; later entries show it again.
+        if (level3index == 1)
+        {
+            level3index = 2;
+            TrafficInstantiateLevel3();
+            StartCoroutine(LevelTHREETraffic());
+        }
+        else
+        {
+            Level3Traffic.SetActive(true);
         }
     }
 
@@ -522,7 +534,7 @@ public class GamePlayHandler : MonoBehaviour
         if (myCarClass.endMarker == myCarClass.NextTarget)
         {
             CarClass.i = CarClass.i - 1;
-            myCarClass.endMarker = myCarClass.Targets.transform.GetChild(CarClass.i - 1).transform;
+            myCarClass.endMarker = myCarClass.Targets.transform.GetChild(CarClass.i).transform;
             mytestlookat.NextTarget = myCarClass.NextTarget;
         }
         CarClass.isProgressBar = true;
@@ -558,7 +570,7 @@ public class GamePlayHandler : MonoBehaviour
             if (myCarClass.endMarker == myCarClass.NextTarget)
             {
                 CarClass.i = CarClass.i - 1;
-                myCarClass.endMarker = myCarClass.Targets.transform.GetChild(CarClass.i - 1).transform;
+                myCarClass.endMarker = myCarClass.Targets.transform.GetChild(CarClass.i).transform;
                 mytestlookat.NextTarget = myCarClass.NextTarget;
             }
             d = d - 10;

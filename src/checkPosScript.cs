@@ -29,8 +29,8 @@ public class checkPosScript : MonoBehaviour {
   public static  bool isclick = false;
     /// <summary>
     /// Rewards reaching a target with +1 score. It re-arms diamonds and tapping and advances the
-    /// look-ahead. It adds 0.05 to the bar, so 20 targets fill it, until a crash clears
-    /// isProgressBar.
+    /// look-ahead. It adds 0.05 to the bar, so 20 targets fill it and show the level-complete
+    /// dialog, until a crash clears isProgressBar.
     /// </summary>
     public void ScriptEnable(){
         myCarClass.NextTargetcall();
@@ -45,6 +45,10 @@ public class checkPosScript : MonoBehaviour {
         if (CarClass.isProgressBar)
         {
             myCarClass.ProgressBar.fillAmount += 0.05f;
+            if (myCarClass.ProgressBar.fillAmount == 1)
+            {
+                myCarClass.CompleteDia.SetActive(true);
+            }
         }
         isclick = false;
     }
