@@ -50,7 +50,7 @@ public static class Host
         return Screen();
     }
 
-    public static void Run(float seconds)
+    static void Run(float seconds)
     {
         for (int frames = (int)Math.Round(seconds * 30); frames > 0; frames--) Engine.Frame(1f / 30);
     }
