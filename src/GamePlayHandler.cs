@@ -54,11 +54,11 @@ public class GamePlayHandler : MonoBehaviour
     public GameObject[] Level1POS;
     public GameObject[] Level2POS;
     public GameObject[] Level3POS;
-    int Level1TrafficIndex;
+    int Level1TrafficChildCount;
     int Level1TrafficCount;
-    int Level2TrafficIndex;
+    int Level2TrafficChildCount;
     int Level2TrafficCount;
-    int Level3TrafficIndex;
+    int Level3TrafficChildCount;
     int Level3TrafficCount;
     public GameObject tapToStart;
     public GameObject Level1ENV, Level2ENV, Level3ENV;
@@ -88,9 +88,9 @@ public class GamePlayHandler : MonoBehaviour
         cam = 0;
         // Child counts are the limits for the staged activation coroutines; they must be read
         // before those coroutines start.
-        Level1TrafficIndex = Level1Traffic.transform.childCount;
-        Level2TrafficIndex = Level2Traffic.transform.childCount;
-        Level3TrafficIndex = Level3Traffic.transform.childCount;
+        Level1TrafficChildCount = Level1Traffic.transform.childCount;
+        Level2TrafficChildCount = Level2Traffic.transform.childCount;
+        Level3TrafficChildCount = Level3Traffic.transform.childCount;
         // Level 1 scenery is placed first, then its traffic is turned on child by child; the level
         // 2 traffic is instantiated before its coroutine reads its children.
         level1spawn();
@@ -119,7 +119,7 @@ public class GamePlayHandler : MonoBehaviour
     public IEnumerator LevelOneTraffic()
     {
         yield return new WaitForSeconds(0.0001f);
-        if(Level1TrafficCount < Level1TrafficIndex -1)
+        if(Level1TrafficCount < Level1TrafficChildCount -1)
         {
             Level1Traffic.transform.GetChild(Level1TrafficCount).gameObject.SetActive(true);
             Level1TrafficCount++;
@@ -137,7 +137,7 @@ public class GamePlayHandler : MonoBehaviour
     public IEnumerator LevelTWOTraffic()
     {
         yield return new WaitForSeconds(0.0001f);
-        if (Level2TrafficCount < Level2TrafficIndex - 1)
+        if (Level2TrafficCount < Level2TrafficChildCount - 1)
         {
             Level2Traffic.transform.GetChild(Level2TrafficCount).gameObject.SetActive(true);
             Level2TrafficCount++;
@@ -158,7 +158,7 @@ public class GamePlayHandler : MonoBehaviour
     public IEnumerator LevelTHREETraffic()
     {
         yield return new WaitForSeconds(0.0001f);
-        if (Level3TrafficCount < Level3TrafficIndex - 1)
+        if (Level3TrafficCount < Level3TrafficChildCount - 1)
         {
             Level3Traffic.transform.GetChild(Level3TrafficCount).gameObject.SetActive(true);
             Level3TrafficCount++;
