@@ -190,19 +190,19 @@ public class BusSelectionScriptNew : MonoBehaviour {
         BuyDialog.SetActive(false);
         SelectButton.SetActive(true);
         PlayerPrefs.SetInt("Bus" + currentBus+"Status", 1);
-       int busCash= PlayerPrefs.GetInt("UserCash");
-        busCash -= busPrices[currentBus];
-        PlayerPrefs.SetInt("UserCash",busCash);
-        cashText.text = ""+busCash;
+       int usercash= PlayerPrefs.GetInt("UserCash");
+        usercash -= busPrices[currentBus];
+        PlayerPrefs.SetInt("UserCash",usercash);
+        cashText.text = ""+usercash;
     }
 
     public void nextButtonClicked() { }
     public void SelectButtonClicked()
     {
         GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
-        int busNumber = PlayerPrefs.GetInt("Bus" + currentBus + "Status");
+        int busStatus = PlayerPrefs.GetInt("Bus" + currentBus + "Status");
         // Bus 0 can be selected without a status key. A locked bus falls through to the buy flow.
-        if (busNumber == 1 || currentBus==0)
+        if (busStatus == 1 || currentBus==0)
         {
             PlayerPrefs.SetInt("SelectedBus", currentBus);
             CarSelectionMenu.SetActive(false);

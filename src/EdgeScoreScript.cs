@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class EdgeScoreScript : MonoBehaviour {
-    public static bool isDiamond;
+    public static bool isScoring;
     int diamondCol;
     GamePlayHandler myGamePlayHandler;
     checkPosScript myCheckPOS;
@@ -9,15 +9,15 @@ public class EdgeScoreScript : MonoBehaviour {
     {
         myGamePlayHandler = FindObjectOfType<GamePlayHandler>();
         myCheckPOS = FindObjectOfType<checkPosScript>();
-        isDiamond = true;
+        isScoring = true;
     }
     /// <summary>
-    /// Adds 2 to the score whenever the Player leaves this trigger, until a crash clears isDiamond.
+    /// Adds 2 to the score whenever the Player leaves this trigger, until a crash clears isScoring.
     /// The score text is not refreshed here.
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("Player") & isDiamond)
+        if (other.GetComponent<Collider>().tag.Equals("Player") & isScoring)
         {
             myGamePlayHandler.TextAnimOff();
             myGamePlayHandler.TextAnimCall();

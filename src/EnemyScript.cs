@@ -41,7 +41,7 @@ public class EnemyScript : MonoBehaviour {
         mycarclass.carIdleSound.Stop();
         mycarclass.carCrashSound.Play();
         CarClass.isTap = false;
-        EdgeScoreScript.isDiamond = false;
+        EdgeScoreScript.isScoring = false;
         myGamePlayclass.ShowGameFail();
     }
 }

@@ -476,7 +476,7 @@ public class GamePlayHandler : MonoBehaviour
         GameObject.Find("traffic").GetComponent<AudioSource>().Play();
         GameObject.Find("BGSound").GetComponent<AudioSource>().Play();
 
-        EdgeScoreScript.isDiamond = true;
+        EdgeScoreScript.isScoring = true;
         Level1Traffic.SetActive(true);
         Level2Traffic.SetActive(false);
         Level3Traffic.SetActive(false);
@@ -545,7 +545,7 @@ public class GamePlayHandler : MonoBehaviour
         ReviveDialouge.SetActive(false);
         mycheckpos.enabled = true;
 
-        // The car blinks for 2.8 seconds before the diamond flag and then traffic come back,
+        // The car blinks for 2.8 seconds before near-miss scoring and then traffic come back,
         // giving the player a short grace period.
         StartCoroutine(MeshOFFandON());
 
@@ -660,7 +660,7 @@ public class GamePlayHandler : MonoBehaviour
         currentCar.gameObject.SetActive(true);
 
         yield return new WaitForSeconds(0.2f);
-        EdgeScoreScript.isDiamond = true;
+        EdgeScoreScript.isScoring = true;
 
         yield return new WaitForSeconds(0.2f);
         foreach (EnemyScript e in myEnemyScript)
