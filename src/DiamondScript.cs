@@ -16,16 +16,13 @@ public class DiamondScript : MonoBehaviour {
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("Player") & isDiamond)
+        if (other.tag.Equals("Player") & isDiamond)
         {
             myGamePlayHandler.DiamondAnimCall();
             GameObject.Find("diamond").GetComponent<AudioSource>().Play();
-            int diamond= PlayerPrefs.GetInt("Diamond");
-            diamondCol = diamond;
-            diamondCol += 1;
-            diamond = diamondCol;
+            diamondCol = PlayerPrefs.GetInt("Diamond") + 1;
             myGamePlayHandler.DiamondText.text = diamondCol.ToString();
-            PlayerPrefs.SetInt("Diamond",diamond);
+            PlayerPrefs.SetInt("Diamond",diamondCol);
             isDiamond = false;
             gameObject.SetActive(false);
         }

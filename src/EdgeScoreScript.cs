@@ -17,7 +17,7 @@ public class EdgeScoreScript : MonoBehaviour {
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("Player") & isScoring)
+        if (other.tag.Equals("Player") & isScoring)
         {
             myGamePlayHandler.TextAnimOff();
             myGamePlayHandler.TextAnimCall();

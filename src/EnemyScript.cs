@@ -29,7 +29,7 @@ public class EnemyScript : MonoBehaviour {
     {
         // Only the first Player hit counts. It stops progress-bar filling, movement and edge
         // scoring, then shows the failure screen.
-        if (other.GetComponent<Collider>().tag.Equals("Player") & isFail)
+        if (other.tag.Equals("Player") & isFail)
         {
             CarClass.isProgressBar = false;
             FindObjectOfType<ParticleScript>().crashParticleEmitter();

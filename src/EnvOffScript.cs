@@ -8,7 +8,7 @@ public class EnvOffScript : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         // Any collider tagged Player entering this trigger deactivates oldEnv.
-        if (other.GetComponent<Collider>().tag.Equals("Player"))
+        if (other.tag.Equals("Player"))
         {
             oldEnv.SetActive(false);
         }

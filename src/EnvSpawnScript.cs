@@ -10,7 +10,7 @@ public class EnvSpawnScript : MonoBehaviour {
 	}
     private void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("Player"))
+        if (other.tag.Equals("Player"))
         {
             // The first Player entry spawns level 2 and every later one spawns level 3. The static
             // counter is reset in Start, and the enemies found at Start are enabled on each entry.
