@@ -7,8 +7,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// One test a job, through the game as the example starts it: typed clicks, triggers and waits,
-/// read back from the screen and the saved prefs.
+/// One test for each thing the game does, through the game as the example starts it: typed clicks,
+/// triggers and waits, read back from the screen and the saved prefs.
 /// </summary>
 public class GameTests
 {
