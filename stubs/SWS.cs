@@ -24,12 +24,8 @@ namespace SWS
             else transform.position = transform.position + to * (step / to.magnitude);
         }
 
-        // With seconds > 0 it goes on by itself after that time; else it waits for Resume.
-        public void Pause(float seconds = 0)
-        {
-            paused = true;
-            if (seconds > 0) Invoke("Resume", seconds);
-        }
+        // The game pauses with no time, so it waits for Resume.
+        public void Pause(float seconds) => paused = true;
 
         public void Resume() => paused = false;
     }
