@@ -35,6 +35,7 @@ public class CarClass : MonoBehaviour {
     private void Awake()
     {
         isDistance = true;
+        isTap = false;
         lookatscript = FindObjectOfType<TestLookAt>();
         mycheckPos = FindObjectOfType<checkPosScript>();
         isSound = true;
@@ -42,6 +43,7 @@ public class CarClass : MonoBehaviour {
         isTapClick = true;
         isProgressBar = true;
         TargetSpawn();
+        i = -1;
         j = 0;
     }
     public void TargetSpawn() {

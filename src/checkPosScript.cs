@@ -14,6 +14,7 @@ public class checkPosScript : MonoBehaviour {
     {
         lookatscript = FindObjectOfType<TestLookAt>();
         myCarClass = FindObjectOfType<CarClass>();
+        CurrentScore = 0;
         isclick = false;
     }
     // Update is called once per frame

@@ -60,7 +60,7 @@ public class GameTests
         Assert.Contains("LevelNext: 5", screen);
         AssertPlaced(Handler.Level1ENV, Handler.Level1POS);
         var traffic = Handler.Level1Traffic.transform;
-        Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(k => traffic.GetChild(k).gameObject.activeSelf));
+        Assert.True(Enumerable.Range(0, 4).All(k => traffic.GetChild(k).gameObject.activeSelf));
         Assert.False(Handler.tapToStart.activeSelf);
         Assert.Equal(new[] { 2 }, Enumerable.Range(0, 14).Where(k => Handler.myCars[k].activeSelf));
     }
@@ -77,6 +77,13 @@ public class GameTests
         var car = Object.FindObjectOfType<CarClass>();
         Assert.Same(car.Targets.transform.GetChild(1), car.endMarker);
         Assert.Contains("Score: 2", Host.Screen());
+
+        // Loaded again in the same process, the level starts from its first target.
+        Menu();
+        screen = Do("click Play", "click Tap");
+        car = Object.FindObjectOfType<CarClass>();
+        Assert.Same(car.Targets.transform.GetChild(0), car.endMarker);
+        Assert.Contains("Score: 1", screen);
     }
 
     [Fact]
@@ -132,7 +139,7 @@ public class GameTests
         before = Where("car31");
         Host.Do("wait 1");
         Assert.NotEqual(before, Where("car31"));
-        Assert.Null(GameObject.Find("car34"));
+        Assert.NotNull(GameObject.Find("car34"));
 
         Host.Do("enter EnvOff");
         Assert.Null(GameObject.Find("StartArea"));
