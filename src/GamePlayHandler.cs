@@ -113,13 +113,12 @@ public class GamePlayHandler : MonoBehaviour
 
     /// <summary>
     /// Turns on one traffic child per frame-sized wait and restarts itself for the next one,
-    /// spreading activation across frames. It stops at count minus one, so the last child is never
-    /// activated here.
+    /// spreading activation across frames, until every child is active.
     /// </summary>
     public IEnumerator LevelOneTraffic()
     {
         yield return new WaitForSeconds(0.0001f);
-        if(Level1TrafficCount < Level1TrafficChildCount -1)
+        if(Level1TrafficCount < Level1TrafficChildCount)
         {
             Level1Traffic.transform.GetChild(Level1TrafficCount).gameObject.SetActive(true);
             Level1TrafficCount++;
@@ -137,7 +136,7 @@ public class GamePlayHandler : MonoBehaviour
     public IEnumerator LevelTWOTraffic()
     {
         yield return new WaitForSeconds(0.0001f);
-        if (Level2TrafficCount < Level2TrafficChildCount - 1)
+        if (Level2TrafficCount < Level2TrafficChildCount)
         {
             Level2Traffic.transform.GetChild(Level2TrafficCount).gameObject.SetActive(true);
             Level2TrafficCount++;
@@ -158,7 +157,7 @@ public class GamePlayHandler : MonoBehaviour
     public IEnumerator LevelTHREETraffic()
     {
         yield return new WaitForSeconds(0.0001f);
-        if (Level3TrafficCount < Level3TrafficChildCount - 1)
+        if (Level3TrafficCount < Level3TrafficChildCount)
         {
             Level3Traffic.transform.GetChild(Level3TrafficCount).gameObject.SetActive(true);
             Level3TrafficCount++;
@@ -422,6 +421,7 @@ public class GamePlayHandler : MonoBehaviour
         TrafficStartScript.index = 0;
 
         watchFillBar.fillAmount = 1;
+        isBarFull = true;
 
         mytestlookat.tire1.enabled = false;
         mytestlookat.tire2.enabled = false;
